@@ -213,10 +213,10 @@ public class GUIManager : MonoBehaviour {
 		// Cycles 0, 1, 2, 0: straight, then turned 30 degrees and shifted left, then turned -30
 		// degrees and shifted right.
 		camIndex = camIndex % 3;
+		moveCam = true;
 		ChangeRandomCam (camIndex);
 		
 		
-		moveCam = true;
 	}
 
 	public void ChangeRandomCam(int num){
@@ -238,8 +238,7 @@ public class GUIManager : MonoBehaviour {
 			targetPos = new Vector3(20,5,0);
 
 		}
-		// Without a blend in progress the camera jumps; InGameCamChange sets moveCam after this
-		// call, so that path also jumps rather than blending.
+		// Without a blend in progress the camera jumps.
 		if (!moveCam) {
 			camFollow.transform.localPosition = targetPos;
 		}

@@ -209,7 +209,7 @@ public class Player : MonoBehaviour
             GUIManager.GuiInstance.GrassObstaclesDestroy();
             AudioManagerScript.AudioInstence.pauseSound();
             GUIManager.GuiInstance.scorecheck();
-            GUIManager.GuiInstance.Invoke("showHeyzap", 0.7f);
+            Invoke("showHeyzap", 0.7f);
         }
     }
 
