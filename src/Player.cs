@@ -302,8 +302,8 @@ public class Player : MonoBehaviour
     }
 
     /// <summary>
-    /// While inside a bridge, lane changes are cancelled every physics step and blocked, and the
-    /// camera is raised. OnTriggerExit undoes both.
+    /// While inside a bridge, lane changes are cancelled every physics step, putting the horse back
+    /// in its lane, and blocked, and the camera is raised. OnTriggerExit undoes both.
     /// </summary>
     void OnTriggerStay(Collider colstay)
     {
@@ -311,6 +311,8 @@ public class Player : MonoBehaviour
         {
             dontMove = true;
             Debug.Log("Trigger Stay");
+            if (moveFromPos1ToPos2 || moveFromPos2ToPos1)
+                transform.position = new Vector3(currentPos == 1 ? position1.position.x : position2.position.x, transform.position.y, transform.position.z);
             moveFromPos1ToPos2 = false;
             moveFromPos2ToPos1 = false;
             transform.localEulerAngles = new Vector3(0, 0, 0);

@@ -244,7 +244,8 @@ public class Player1 : MonoBehaviour
     }        
     
     /// <summary>
-    /// Moves one lane toward lane 1. Nothing happens in lane 1, in the air, or during another move.
+    /// Moves one lane toward lane 1. Nothing happens in lane 1, in the air, during another move, or
+    /// from lane 2 on a bridge.
     /// Each branch repeats the full all-flags-clear check, so the branch order does not change the
     /// result.
     /// </summary>
@@ -252,7 +253,7 @@ public class Player1 : MonoBehaviour
     {
         Time.timeScale = 1;
 
-        if ( currentPos == 2 && controller.isGrounded && !moveFromPos1ToPos2 && !moveFromPos2ToPos1 && !moveFromPos2ToPos3 && !moveFromPos3ToPos2 && !moveFromPos3ToPos4 && !moveFromPos4ToPos3)
+        if ( currentPos == 2 && controller.isGrounded && !moveFromPos1ToPos2 && !moveFromPos2ToPos1 && !moveFromPos2ToPos3 && !moveFromPos3ToPos2 && !moveFromPos3ToPos4 && !moveFromPos4ToPos3 && !dontMove)
         {
             moveFromPos2ToPos1 = true;
             // Negative yaw tilts the horse toward the lower-numbered lane until the move ends.
@@ -280,7 +281,7 @@ public class Player1 : MonoBehaviour
     public void SwipeRight()
     {
         Time.timeScale = 1;
-        if (currentPos == 1 && controller.isGrounded && !moveFromPos1ToPos2 && !moveFromPos2ToPos1 && !moveFromPos2ToPos3 && !moveFromPos3ToPos2 && !moveFromPos3ToPos4 && !moveFromPos4ToPos3)
+        if (currentPos == 1 && controller.isGrounded && !moveFromPos1ToPos2 && !moveFromPos2ToPos1 && !moveFromPos2ToPos3 && !moveFromPos3ToPos2 && !moveFromPos3ToPos4 && !moveFromPos4ToPos3 && !dontMove)
         {
             moveFromPos1ToPos2 = true;
             // Positive yaw tilts the horse toward the higher-numbered lane. Completing the move
@@ -403,7 +404,7 @@ public class Player1 : MonoBehaviour
 
     /// <summary>
     /// While on a bridge, the lane moves between lanes 1 and 2 are cancelled each physics step,
-    /// rotation is reset and the camera is raised to height 50.
+    /// putting the horse back in its lane, rotation is reset and the camera is raised to height 50.
     /// </summary>
     void OnTriggerStay(Collider colstay)
     {
@@ -411,6 +412,8 @@ public class Player1 : MonoBehaviour
         {
             dontMove = true;
             Debug.Log("Trigger Stay");
+            if (moveFromPos1ToPos2 || moveFromPos2ToPos1)
+                transform.position = new Vector3(currentPos == 1 ? position1.position.x : position2.position.x, transform.position.y, transform.position.z);
             moveFromPos1ToPos2 = false;
             moveFromPos2ToPos1 = false;
             transform.localEulerAngles = new Vector3(0, 0, 0);

@@ -294,5 +294,14 @@ public class JobTests
         Assert.Equal(35, At("MainCamera").y);
         Do("LeftHorse Swipe", "wait 0.6");
         Assert.Equal(-15, At("LeftHorse").x);
+        // A lane move under way as the horse reaches the bridge is cancelled back into its lane.
+        Mode("playGame");
+        Ahead(SegmentGeneratorScript.Instance.segmentArray[2], "LeftHorse", 0, -92);
+        Do("LeftHorse Swipe", "wait 0.6");
+        Assert.Equal(-5, At("LeftHorse").x);
+        Mode("playGameSingle");
+        Ahead(SegmentGeneratorScript.Instance.segmentArray[2], "Horse", 0, -92);
+        Do("Horse SwipeLeft", "wait 0.6", "Horse SwipeLeft", "wait 0.6");
+        Assert.Equal(-5, At("Horse").x);
     }
 }
