@@ -154,7 +154,6 @@ public class GUIManager : MonoBehaviour {
 		
 		grassText.text = grass.ToString () + " x";
 		
-		score = score;
 		scoreText.text = score.ToString ("F0");
 		// Prefix lengths follow the digit count, so txt shows the same whole number as scoreText,
 		// e.g. 1234.6 formats as "1235" and shows all four characters.
