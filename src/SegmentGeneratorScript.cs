@@ -38,7 +38,7 @@ public class SegmentGeneratorScript : MonoBehaviour
         // Spawns a random prefab at the end marker of the last piece, then makes the new piece the
         // last one, so pieces chain one after another. The integer Random.Range excludes its upper
         // bound, so any index from 0 to Length-1 can be chosen. The array must not be empty.
-        leafGameObject = (GameObject)Instantiate(segmentArray[UnityEngine.Random.Range(0, segmentArray.Length)], leafGameObject.gameObject.GetComponent<Segment>().end.transform.position, Quaternion.identity);
+        leafGameObject = Instantiate(segmentArray[UnityEngine.Random.Range(0, segmentArray.Length)], leafGameObject.gameObject.GetComponent<Segment>().end.transform.position, Quaternion.identity);
        
     }
    
