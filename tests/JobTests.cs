@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-/// <summary>One test for each job in shared/JOBS.md, in its order.</summary>
+/// <summary>One test for each job the game offers.</summary>
 public class JobTests
 {
     [Fact]
